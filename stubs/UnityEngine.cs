@@ -103,13 +103,13 @@ namespace UnityEngine
 		public void LookAt (Transform target)
 		{
 			if (target != null)
-				forward = N.Vector3.Normalize ((N.Vector3)target.position - position);
+				forward = N.Vector3.Normalize (target.position - position);
 		}
 
 		public void RotateAround (Vector3 point, Vector3 axis, float angle)
 		{
 			var turn = N.Quaternion.CreateFromAxisAngle (N.Vector3.Normalize (axis), angle * MathF.PI / 180);
-			position = (N.Vector3)point + N.Vector3.Transform ((N.Vector3)position - point, turn);
+			position = (N.Vector3)point + N.Vector3.Transform (position - point, turn);
 			forward = N.Vector3.Transform (forward, turn);
 		}
 	}
@@ -129,6 +129,8 @@ namespace UnityEngine
 
 		public static implicit operator N.Vector3 (Vector3 v) { return new N.Vector3 (v.x, v.y, v.z); }
 		public static implicit operator Vector3 (N.Vector3 v) { return new Vector3 (v.X, v.Y, v.Z); }
+		public static Vector3 operator + (Vector3 a, Vector3 b) { return (N.Vector3)a + (N.Vector3)b; }
+		public static Vector3 operator - (Vector3 a, Vector3 b) { return (N.Vector3)a - (N.Vector3)b; }
 		public static Vector3 operator * (Vector3 a, float d) { return (N.Vector3)a * d; }
 
 		public static float Distance (Vector3 a, Vector3 b)
@@ -138,7 +140,7 @@ namespace UnityEngine
 
 		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta)
 		{
-			var to = (N.Vector3)target - current;
+			N.Vector3 to = target - current;
 			var distance = to.Length ();
 			if (distance <= maxDistanceDelta)
 				return target;
