@@ -21,9 +21,12 @@ public class DamageManager : MonoBehaviour
 	}
 	public void ApplyDamage(float Dmg)
 	{
+		CurrentHealth-=Dmg;
+		// Example: 100 minus 5 leaves 95, so the slider shows 0.95.
+		HealthBar.value = CurrentHealth /100;
 
 		// The end menu opens based on the player's hit points, checked before this hit lands, not
-		// on CurrentHealth.
+		// on CurrentHealth. The bar then shows empty.
 		if (fps.hitPoints <= 11)
 		{
 			HealthBar.value=0;
@@ -32,11 +35,8 @@ public class DamageManager : MonoBehaviour
 
 		}
 
-		CurrentHealth-=Dmg;
 		// The target always receives a fixed 5, whatever Dmg is.
 		PlayerTarget.SendMessage("ApplyDamage",5, SendMessageOptions.DontRequireReceiver);
-		// Example: 100 minus 5 leaves 95, so the slider shows 0.95.
-		HealthBar.value = CurrentHealth /100;
 	}
 	public void RefilHealth()
 	{

@@ -30,8 +30,9 @@ public class Dino_Ai : MonoBehaviour
 		_playerhealthScript = Player.GetComponent<DamageManager> ();
 		Dino_Animation = gameObject.GetComponent<Animation> ();
 		// Both branches use the attack clip length as fireRate, so one attack cycle lasts one
-		// clip.
-		if (this.gameObject.name == "4(Clone)") {
+		// clip. An Animator-driven creature has no clip here and keeps the fireRate it was given.
+		if (Dino_Animation == null) {
+		} else if (this.gameObject.name == "4(Clone)") {
 			fireRate = Dino_Animation [_DinoattackScript.AttackAnim_Name].length;
 		} else if (this.gameObject.name != "4(Clone)") {
 
@@ -95,7 +96,8 @@ public class Dino_Ai : MonoBehaviour
 						{
 								// DieOnce keeps the death clip from restarting every frame.
 								DieOnce = true;
-								Dino_Animation.Play (deadAnimationName);
+								if (Dino_Animation != null)
+										Dino_Animation.Play (deadAnimationName);
 						}
 				}
 	

@@ -58,9 +58,9 @@ public class Dino_Follow : MonoBehaviour
 						} else if (Dino_Animation == null) {
 					
 						}
-				// With Sound 0 the walking clip is reassigned and restarted on every call, which
-				// means every chase frame. Other values play nothing.
-				if(PlayerPrefs.GetInt("Sound")==0 )
+				// With Sound 0 the walking clip is started again whenever it is not playing. Other
+				// values play nothing.
+				if(PlayerPrefs.GetInt("Sound")==0 && !WalkingAuduio.isPlaying)
 				{	
 					WalkingAuduio.clip=WalkingClip;
 					WalkingAuduio.Play();

@@ -38,11 +38,11 @@ public class Dino_HealthManager : MonoBehaviour
 
 		public void Damage (float Damage)
 		{
-				// The hit that brings health to zero or below only subtracts. Death happens on the
-				// next hit after that.
+				// The hit that brings health to zero or below kills.
 				if (HealthValue > 0) {
 						HealthValue -= Damage;
-				} else if (HealthValue <= 0 && !isdead) {
+				}
+				if (HealthValue <= 0 && !isdead) {
 						if (Dino_animation != null) {
 								Dino_animation.Play (Dino_DieHealthAnim);
 								Dino_animation.wrapMode = WrapMode.Clamp;
@@ -54,8 +54,10 @@ public class Dino_HealthManager : MonoBehaviour
 						  }
 						// for coin showing methods
 						UIControl.Static.showCoinAwardMessage ();
-						// The object is removed once the death clip has finished.
-						Destroy (this.gameObject, Dino_animation [Dino_DieHealthAnim].length);
+						// The object is removed once the death clip has finished. An Animator-driven
+						// creature has no clip length here and stays.
+						if (Dino_animation != null)
+								Destroy (this.gameObject, Dino_animation [Dino_DieHealthAnim].length);
 						// isdead stops this sequence from repeating and tells Dino_Ai to play its
 						// death animation.
 						isdead = true;

@@ -144,12 +144,12 @@ public class JobTests
 	}
 
 	[Fact]
-	public void CreatureDiesOnTheHitAfterZeroAndIsRemovedAfterItsDeathClip ()
+	public void CreatureDiesOnTheHitThatTakesItToZeroAndIsRemovedAfterItsDeathClip ()
 	{
 		var health = creature.GetComponent<Dino_HealthManager> ();
 		var length = creature.GetComponent<Animation> () ["die"].length;
 		Engine.Frame (Frame);
-		health.Damage (100);
+		health.Damage (75);
 		Assert.False (health.isdead);
 		health.Damage (25);
 		Assert.True (health.isdead);
@@ -165,6 +165,26 @@ public class JobTests
 		Assert.Contains (creature, Engine.Level);
 		Engine.Frame (length * 0.2f);
 		Assert.DoesNotContain (creature, Engine.Level);
+
+		// A creature driven by an Animator alone.
+		creature = new GameObject ("Dino");
+		var animator = creature.AddComponent<Animator> ();
+		creature.AddComponent<AudioSource> ();
+		health = creature.AddComponent<Dino_HealthManager> ();
+		creature.AddComponent<Dino_Follow> ();
+		creature.AddComponent<Dino_Attack> ();
+		creature.AddComponent<Dino_Ai> ();
+		Engine.Frame (Frame);
+		UIControl.Static.CoinAwardMessage.SetActive (false);
+		health.Damage (100);
+		Assert.True (health.isdead);
+		Assert.True (animator.GetBool ("Dead"));
+		Assert.True (UIControl.Static.CoinAwardMessage.activeSelf);
+		UIControl.Static.CoinAwardMessage.SetActive (false);
+		health.Damage (25);
+		Engine.Frame (Frame);
+		Assert.False (UIControl.Static.CoinAwardMessage.activeSelf);
+		Assert.True (creature.GetComponent<Dino_Ai> ().DieOnce);
 	}
 
 	[Fact]
