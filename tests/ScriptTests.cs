@@ -4,14 +4,14 @@ using Xunit;
 // The engine's state is static.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// One test a job of shared/PLAN.md, each on the example's level.
-public class JobTests
+// The tests of the scripts, each on the example's level.
+public class ScriptTests
 {
 	DamageManager damage;
 	GameObject creature;
 	const float Frame = 1f / 60;
 
-	public JobTests ()
+	public ScriptTests ()
 	{
 		Time.timeScale = 1;
 		PlayerPrefs.SetInt ("Sound", 0);
