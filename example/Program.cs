@@ -1,5 +1,5 @@
-// The example level: it does the engine's part. It lays out a level as a scene would hold it, runs its frames and
-// prints what the scripts do.
+// The example level: it does the engine's part. It lays out a level as a scene would hold it, runs its
+// frames and prints what the scripts do.
 using System;
 using System.Linq;
 using UnityEngine;
