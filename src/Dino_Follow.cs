@@ -9,7 +9,7 @@ public class Dino_Follow : MonoBehaviour
 	public Transform LookatPoint;
 	Animator DinoAnimator;
 	public AudioClip WalkingClip;
-	public AudioSource WalkingAuduio;
+	public AudioSource WalkingAudio;
 	// Use this for initialization
 	void Start () 
 	{
@@ -27,7 +27,7 @@ public class Dino_Follow : MonoBehaviour
 			
 		}
 		LookatPoint = GameObject.FindGameObjectWithTag ("Playerpos").transform;
-		WalkingAuduio=gameObject.GetComponent<AudioSource>();
+		WalkingAudio=gameObject.GetComponent<AudioSource>();
 	}
 
 	// Update is called once per frame
@@ -60,10 +60,10 @@ public class Dino_Follow : MonoBehaviour
 						}
 				// With Sound 0 the walking clip is started again whenever it is not playing. Other
 				// values play nothing.
-				if(PlayerPrefs.GetInt("Sound")==0 && !WalkingAuduio.isPlaying)
+				if(PlayerPrefs.GetInt("Sound")==0 && !WalkingAudio.isPlaying)
 				{	
-					WalkingAuduio.clip=WalkingClip;
-					WalkingAuduio.Play();
+					WalkingAudio.clip=WalkingClip;
+					WalkingAudio.Play();
 				}
 				else if(PlayerPrefs.GetInt("Sound")==1 )
 				{

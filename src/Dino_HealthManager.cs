@@ -8,7 +8,7 @@ public class Dino_HealthManager : MonoBehaviour
 	public Animation Dino_animation;
 	public string Dino_DieHealthAnim;
 	public AudioClip Deathclip;
-	public AudioSource DeathAuduiosource;
+	public AudioSource DeathAudiosource;
 		// Use this for initialization
 		void Start () 
 		{
@@ -27,7 +27,7 @@ public class Dino_HealthManager : MonoBehaviour
 
 		}
 
-		DeathAuduiosource=gameObject.GetComponent<AudioSource>();
+		DeathAudiosource=gameObject.GetComponent<AudioSource>();
 		}
 	
 		// Update is called once per frame
@@ -65,8 +65,8 @@ public class Dino_HealthManager : MonoBehaviour
 					// Sound 0 plays the death clip. Any other value stays silent.
 					if(PlayerPrefs.GetInt("Sound")==0)
 					{
-						DeathAuduiosource.clip=Deathclip;
-						DeathAuduiosource.Play();
+						DeathAudiosource.clip=Deathclip;
+						DeathAudiosource.Play();
 					}
 					else if(PlayerPrefs.GetInt("Sound")==1 )
 						{
